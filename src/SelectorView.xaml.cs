@@ -38,6 +38,11 @@ namespace Fentetia.Pcee.Selector
             }
         }
 
+        private void OnProfileButtonClick(object sender, RoutedEventArgs e)
+        {
+            this.viewModel.SelectProfile(((ProfileInfo)((FrameworkElement)sender).DataContext).Id);
+        }
+
         public string Trademark
         {
             get
