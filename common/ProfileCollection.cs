@@ -22,12 +22,12 @@ namespace Fentetia.Pcee.Common
 
         public void Add(ProfileInfo profile)
         {
-            (FentetiaViewModel.IsCustomProfile(profile.Id) ? this.CustomProfiles : this.BuiltInProfiles).Add(profile);
+            this.ListFor(profile.Id).Add(profile);
         }
 
         public void Remove(int id)
         {
-            ObservableCollection<ProfileInfo> list = FentetiaViewModel.IsCustomProfile(id) ? this.CustomProfiles : this.BuiltInProfiles;
+            ObservableCollection<ProfileInfo> list = this.ListFor(id);
             list.Remove(list.First(p => p.Id == id));
         }
 
@@ -39,6 +39,14 @@ namespace Fentetia.Pcee.Common
         IEnumerator IEnumerable.GetEnumerator()
         {
             return this.GetEnumerator();
+        }
+
+        /// <summary>
+        /// The one list that a profile with this id belongs to.
+        /// </summary>
+        private ObservableCollection<ProfileInfo> ListFor(int id)
+        {
+            return FentetiaViewModel.IsCustomProfile(id) ? this.CustomProfiles : this.BuiltInProfiles;
         }
     }
 }
