@@ -40,7 +40,7 @@ namespace Fentetia.Pcee.Selector
             // creating the model, tray icon or shutdown mode.
             this.gateway = ProgramHelper.InitializeAndVerifyVersion();
 
-            if (this.gateway != null && this.VerifiyMasterEnables())
+            if (this.gateway != null && this.VerifyMasterEnables())
             {
                 // The app lives in the tray, so closing the last window must not end it; only an
                 // explicit Shutdown does.
@@ -119,7 +119,7 @@ namespace Fentetia.Pcee.Selector
         /// Returns false, after showing an error and exiting, when the service cannot be queried or
         /// only the headphone settings are on.
         /// </summary>
-        private bool VerifiyMasterEnables()
+        private bool VerifyMasterEnables()
         {
             MasterEnables enables;
             try
